@@ -15,9 +15,9 @@ public class Medal : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.Rotate(Vector3.up*10);
-		// Only a level change below 5 starts the banner. lvl is updated afterwards, so it still
+		// Every level change up to 5 starts the banner. lvl is updated afterwards, so it still
 		// holds the previous level while the coroutine runs.
-		if(lvl!=Status.level && Status.level<5){
+		if(lvl!=Status.level && Status.level<=5){
 			// The coroutine runs at once up to its first yield, so the switch and the medal lookup
 			// read lvl before line 24 changes it.
 			StartCoroutine(Show_Medal());

@@ -69,6 +69,7 @@ public static class Scenes
         {
             GameObject prefab = Make(item, null, Vector3.zero);
             prefab.AddComponent<MeshRenderer>().material = new Material { name = item };
+            prefab.AddComponent<Pickup>();
             Engine.AddAsset("Prefabs", prefab);
         }
 
