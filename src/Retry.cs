@@ -174,7 +174,7 @@ public class Retry : MonoBehaviour {
 			PlayerPrefs.SetInt ("Upgrade_0", PlayerPrefs.GetInt ("Upgrade_0") + 1);
 			// Logs the new level plus one, which is the number of filled slots BarUpdate shows.
 			googleAnalytics.LogEvent(new EventHitBuilder()
-				.SetEventCategory("Upgrade Luck")
+				.SetEventCategory("Upgrade Heart")
 				.SetEventAction((PlayerPrefs.GetInt("Upgrade_0") + 1).ToString()));
 			price_bar_0.GetComponent<Image> ().fillAmount = 0;
 			BarUpdate ();
@@ -184,7 +184,7 @@ public class Retry : MonoBehaviour {
 			PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - CheckCoin (1, PlayerPrefs.GetInt("Upgrade_1")));
 			PlayerPrefs.SetInt ("Upgrade_1", PlayerPrefs.GetInt ("Upgrade_1") + 1);
 			googleAnalytics.LogEvent(new EventHitBuilder()
-				.SetEventCategory("Upgrade Heart")
+				.SetEventCategory("Upgrade Luck")
 				.SetEventAction((PlayerPrefs.GetInt("Upgrade_1") + 1).ToString()));
 			price_bar_1.GetComponent<Image> ().fillAmount = 0;
 			BarUpdate ();

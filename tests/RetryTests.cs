@@ -21,6 +21,7 @@ public class RetryTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("Upgrade_0"));
         Assert.Equal("$1000", GameObject.Find("Price_0").GetComponent<Text>().text);
         Assert.Contains("sound: Purchase", Output);
+        Assert.Contains("Upgrade Heart: 2", GoogleAnalyticsV4.events);
     }
 
     [Fact]
