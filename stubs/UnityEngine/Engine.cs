@@ -147,7 +147,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Component component in obj.Components)
+            foreach (Component component in obj.components)
             {
                 if (component is MonoBehaviour behaviour)
                 {
@@ -169,7 +169,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Component component in obj.Components.ToArray())
+            foreach (Component component in obj.components.ToArray())
             {
                 if (component is MonoBehaviour behaviour && !behaviour.awoken)
                 {
@@ -269,7 +269,7 @@ namespace UnityEngine
                 {
                     Kill(child.gameObject);
                 }
-                foreach (Component component in gone.Components)
+                foreach (Component component in gone.components)
                 {
                     component.destroyed = true;
                 }
@@ -281,7 +281,7 @@ namespace UnityEngine
             }
             else if (obj is Component component)
             {
-                component.gameObject.Components.Remove(component);
+                component.gameObject.components.Remove(component);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        List<Component> components = new List<Component>();
+        internal List<Component> components = new List<Component>();
         bool active_self = true;
         public string tag = "Untagged";
 
@@ -65,11 +65,6 @@ namespace UnityEngine
                     Attach((Component)System.Activator.CreateInstance(type));
                 }
             }
-        }
-
-        internal List<Component> Components
-        {
-            get { return components; }
         }
 
         public bool activeSelf
