@@ -114,14 +114,10 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             float nearest = float.MaxValue;
-            List<BoxCollider> colliders = new List<BoxCollider>();
-            foreach (GameObject root in Engine.roots)
+            foreach (GameObject obj in Engine.ActiveObjects())
             {
-                Colliders(root, colliders);
-            }
-            foreach (BoxCollider collider in colliders)
-            {
-                float distance = collider.Hit(origin, direction);
+                BoxCollider collider = obj.GetComponent<BoxCollider>();
+                float distance = collider != null ? collider.Hit(origin, direction) : -1;
                 if (distance >= 0 && distance < nearest)
                 {
                     nearest = distance;
@@ -129,23 +125,6 @@ namespace UnityEngine
                 }
             }
             return hit.collider != null;
-        }
-
-        static void Colliders(GameObject obj, List<BoxCollider> colliders)
-        {
-            if (!obj.activeSelf)
-            {
-                return;
-            }
-            BoxCollider collider = obj.GetComponent<BoxCollider>();
-            if (collider != null)
-            {
-                colliders.Add(collider);
-            }
-            foreach (Transform child in obj.transform.children)
-            {
-                Colliders(child.gameObject, colliders);
-            }
         }
     }
 

@@ -3,6 +3,7 @@
 // the scenes and steps the frames.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -90,9 +91,9 @@ namespace UnityEngine
             tick++;
             clock += Time.deltaTime;
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
+            foreach (GameObject obj in ActiveObjects())
             {
-                Collect(root, behaviours);
+                behaviours.AddRange(obj.components.OfType<MonoBehaviour>());
             }
             foreach (MonoBehaviour behaviour in behaviours)
             {
@@ -141,22 +142,29 @@ namespace UnityEngine
             return behaviour && behaviour.gameObject && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        static void Collect(GameObject obj, List<MonoBehaviour> behaviours)
+        /// <summary>
+        /// The active objects of the loaded scene, each before its children.
+        /// </summary>
+        internal static List<GameObject> ActiveObjects()
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in roots.ToArray())
+            {
+                Collect(root, found);
+            }
+            return found;
+        }
+
+        static void Collect(GameObject obj, List<GameObject> found)
         {
             if (!obj.activeSelf)
             {
                 return;
             }
-            foreach (Component component in obj.components)
-            {
-                if (component is MonoBehaviour behaviour)
-                {
-                    behaviours.Add(behaviour);
-                }
-            }
+            found.Add(obj);
             foreach (Transform child in obj.transform.children)
             {
-                Collect(child.gameObject, behaviours);
+                Collect(child.gameObject, found);
             }
         }
 

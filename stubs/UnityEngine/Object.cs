@@ -115,36 +115,7 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject root in Engine.roots.ToArray())
-            {
-                GameObject found = root.FindInHierarchy(name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        GameObject FindInHierarchy(string name)
-        {
-            if (!active_self)
-            {
-                return null;
-            }
-            if (this.name == name)
-            {
-                return this;
-            }
-            foreach (Transform child in transform.children)
-            {
-                GameObject found = child.gameObject.FindInHierarchy(name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return Engine.ActiveObjects().Find(obj => obj.name == name);
         }
 
         internal GameObject Copy()
