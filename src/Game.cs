@@ -33,12 +33,13 @@ public class Game : MonoBehaviour {
 	}
 	IEnumerator Fadein(){
 		Image fadein = GameObject.Find ("Fadein").GetComponent<Image>();
-		while (fadein.color.a > 0) {
+		while (fadein.color.a > 0.01F) {
 			// Each frame removes a share of the remaining alpha, about 4% at 30 fps, so the fade
-			// slows as it nears zero.
+			// slows as it nears zero. It never gets there, so the last 1% is cleared at once.
 			fadein.color = Color.Lerp (fadein.color, new Color (0, 0, 0, 0), 1.25F * Time.deltaTime);
 			yield return new WaitForEndOfFrame ();
 		}
+		fadein.color = new Color (0, 0, 0, 0);
 	}
 	IEnumerator Stop_tutor(){
 		yield return new WaitForSeconds (6);

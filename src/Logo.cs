@@ -28,6 +28,7 @@ public class Logo : MonoBehaviour {
 				.SetEventAction ("InterstitialAd Closed")
 				.SetEventCategory ("Ads"));
 			mBanner.Hide ();
+			mBanner.Destroy ();
 			mInterstitialAd.Destroy ();
 			SceneManager.LoadScene (1);
 		};
@@ -85,6 +86,7 @@ public class Logo : MonoBehaviour {
 					.SetEventCategory ("Ads"));
 			} else {
 				mBanner.Hide ();
+				mBanner.Destroy ();
 				SceneManager.LoadScene (1);
 			}
 		}else{

@@ -93,12 +93,13 @@ public class Retry : MonoBehaviour {
 	private IEnumerator Fadein(){
 
 		Image fadein = GameObject.Find ("Fadein").GetComponent<Image> ();
-		while (fadein.color.a > 0) {
+		while (fadein.color.a > 0.01f) {
 			// Closes 1.25 * deltaTime of the remaining gap per frame, about 4% at 30 fps, so the
-			// fade slows as it nears clear.
+			// fade slows as it nears clear. The gap never closes, so the last 1% is cleared at once.
 			fadein.color = Color.Lerp (fadein.color, new Color (0, 0, 0, 0), 1.25f * Time.deltaTime);
 			yield return new WaitForEndOfFrame ();
 		}
+		fadein.color = new Color (0, 0, 0, 0);
 		StartCoroutine (SoundEffect ("Button"));
 	}
 

@@ -22,10 +22,11 @@ public class Starter : MonoBehaviour {
 	private IEnumerator Fadein(){
 
 		Image fadein = GameObject.Find ("Fadein").GetComponent<Image> ();
-		while (fadein.color.a > 0) {
+		while (fadein.color.a > 0.01f) {
 			fadein.color = Color.Lerp (fadein.color, new Color (0, 0, 0, 0), 1.25f * Time.deltaTime);
 			yield return new WaitForEndOfFrame ();
 		}
+		fadein.color = new Color (0, 0, 0, 0);
 	}
 
 	private IEnumerator GoScene(int i) {

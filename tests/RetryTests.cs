@@ -39,6 +39,18 @@ public class RetryTests : Play
     }
 
     [Fact]
+    public void The_fade_clears_and_then_the_button_sounds()
+    {
+        Look(60, 0, 0);
+        Scenes.Start(3);
+
+        Engine.Play(4);
+
+        Assert.Equal(0, GameObject.Find("Fadein").GetComponent<Image>().color.a);
+        Assert.Contains("sound: Button", Output);
+    }
+
+    [Fact]
     public void Two_seconds_of_gaze_at_retry_clears_the_score_and_rides_again()
     {
         PlayerPrefs.SetInt("Score", 120);

@@ -39,6 +39,7 @@ public class RideTests : Play
         Assert.Null(GameObject.Find("Start_rail"));
         Assert.All(Rails(), z => Assert.True(z > cart - 48 - 16));
         Assert.Contains(Rails(), z => z > cart + 16);
+        Assert.Equal(0, GameObject.Find("Fadein").GetComponent<UnityEngine.UI.Image>().color.a);
     }
 
     [Fact]

@@ -27,8 +27,9 @@ public class StarterTests : Play
         Assert.True(icon.fillAmount > 0.4f);
 
         Look(0, 90, 0);
-        Engine.Play(0.1f);
+        Engine.Play(3);
 
         Assert.Equal(0, icon.fillAmount);
+        Assert.Equal(0, GameObject.Find("Fadein").GetComponent<Image>().color.a);
     }
 }

@@ -45,6 +45,11 @@ namespace GoogleMobileAds.Api
         {
             UnityEngine.Engine.Print("ad: banner hidden");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 
     public class InterstitialAd
