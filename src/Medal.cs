@@ -19,7 +19,7 @@ public class Medal : MonoBehaviour {
 		// holds the previous level while the coroutine runs.
 		if(lvl!=Status.level && Status.level<=5){
 			// The coroutine runs at once up to its first yield, so the switch and the medal lookup
-			// read lvl before line 24 changes it.
+			// read lvl before the line below changes it.
 			StartCoroutine(Show_Medal());
 			lvl=Status.level;
 		}
